@@ -1,0 +1,78 @@
+using System;
+using Akka.Actor;
+using RisDataLog.Commands;
+using RisDataLog.Events;
+using RisDataLog.Interfaces;
+
+namespace RisDataLog.Actors
+{
+    public class DataLogRootActor<T> : ReceiveActor, IWithUnboundedStash
+    {
+        public DataLogRootActor(IDataLogger<T> logger)
+        {
+            _logger = logger;
+            Ready();
+        }
+        /// <summary>
+        /// contol stash access
+        /// </summary>
+        public IStash Stash { get; set; }
+        private TimeSpan ScheduerDelay => TimeSpan.FromMinutes(5);
+
+        /// <summary>
+        /// Creates the sender child and starts the repeating flush, first tick five minutes after
+        /// start.
+        /// </summary>
+        public override void AroundPreStart()
+        {
+            _flushLogItemsActor = Context.ActorOf(Props.Create<FlushLogItemsActor<T>>(() => new FlushLogItemsActor<T>(_logger)));
+
+            Context.System.Scheduler.ScheduleTellRepeatedly(ScheduerDelay, ScheduerDelay, Self, new FlushLogItems(), Self);
+
+            base.AroundPreStart();
+        }
+        private void Ready()
+        {
+
+            Receive<LogItem<T>>(cmd =>
+            {
+                _logger.Log(cmd.Item);
+            });
+            Receive<FlushLogItems>(cmd =>
+            {
+                // While Busy, new records are stashed so the list is not changed during a send.
+                Become(Busy);
+
+                var self = Self;
+                var sender = Sender;
+
+                // UnStashLogItems is sent whether the send succeeded or failed, so the actor
+                // always returns to Ready.
+                _flushLogItemsActor.Ask<DoneFlushLogItems>(new FlushLogItems()).PipeTo(sender, self, evt => new DoneFlushLogItems(evt.Success), ex => new DoneFlushLogItems(false))
+                                                                                    .ContinueWith(_ => self.Tell(new UnStashLogItems()));
+
+            });
+        }
+
+        private void Busy()
+        {
+            // Busy has no FlushLogItems handler, so a flush arriving mid-send goes unhandled and
+            // is not retried.
+            Receive<LogItem<T>>(cmd =>
+            {
+                Stash.Stash();
+            });
+
+            Receive<UnStashLogItems>(cmd =>
+            {
+                // Stashed records re-enter in arrival order before Ready handles new messages.
+                Stash.UnstashAll();
+                Become(Ready);
+            });
+        }
+
+        private IDataLogger<T> _logger;
+        private IActorRef _flushLogItemsActor;
+
+    }
+}
