@@ -46,10 +46,13 @@ namespace RisDataLog.Actors
                 var self = Self;
                 var sender = Sender;
 
-                // UnStashLogItems is sent whether the send succeeded or failed, so the actor
-                // always returns to Ready.
-                _flushLogItemsActor.Ask<DoneFlushLogItems>(new FlushLogItems()).PipeTo(sender, self, evt => new DoneFlushLogItems(evt.Success), ex => new DoneFlushLogItems(false))
-                                                                                    .ContinueWith(_ => self.Tell(new UnStashLogItems()));
+                // UnStashLogItems is sent whether the send succeeded or failed, and before the reply,
+                // so the actor is back in Ready for the caller's next flush.
+                _flushLogItemsActor.Ask<DoneFlushLogItems>(new FlushLogItems()).ContinueWith(res =>
+                {
+                    self.Tell(new UnStashLogItems());
+                    return res.Result;
+                }).PipeTo(sender, self, evt => new DoneFlushLogItems(evt.Success), ex => new DoneFlushLogItems(false));
 
             });
         }
