@@ -42,7 +42,7 @@ namespace RisDataLog
         /// <summary>
         /// Static, so every RisDataLog of every T shares one actor system.
         /// </summary>
-        private static Lazy<ActorSystem> _system = new Lazy<ActorSystem>(() => ActorSystem.Create("RisDataLogActorSystem"));
+        private static Lazy<ActorSystem> _system = new Lazy<ActorSystem>(() => ActorSystem.Create("RisDataLogActorSystem", Akka.Configuration.ConfigurationFactory.ParseString("akka.loggers = [\"RisDataLog.Log.AkkaLog, RisDataLog\"]").WithFallback(Akka.Configuration.ConfigurationFactory.Load())));
         private IDataLogger<T> _logger;
         private Lazy<IActorRef> _dataLogRootActor;
     }
