@@ -59,9 +59,12 @@ namespace RisDataLog.Actors
 
         private void Busy()
         {
-            // Busy has no FlushLogItems handler, so a flush arriving mid-send goes unhandled and
-            // is not retried.
+            // A flush arriving mid-send is stashed with the records and handled, in order, after it.
             Receive<LogItem<T>>(cmd =>
+            {
+                Stash.Stash();
+            });
+            Receive<FlushLogItems>(cmd =>
             {
                 Stash.Stash();
             });

@@ -28,12 +28,16 @@ namespace RisDataLog.Tests
             var flush = log.Flush();
             AwaitCondition(() => logger.Flushes == 1);
             log.Log("b");
+            // A flush asked for during the send waits for it, and then sends what was logged meanwhile.
+            var flushDuringSend = log.Flush();
             log.Log("c");
             await Task.Delay(300);
             Assert.Equal(new[] { "a" }, logger.Logged);
 
             logger.Send.SetResult(true);
             Assert.True(await flush);
+            Assert.True(await flushDuringSend.WaitAsync(TimeSpan.FromSeconds(5)));
+            Assert.Equal(2, logger.Flushes);
             AwaitAssert(() => Assert.Equal(new[] { "a", "b", "c" }, logger.Logged));
         }
 
