@@ -13,7 +13,7 @@ namespace RisDataLog
         public PerformanceDataLogger(bool enabled)
             : base("RisPerformanceLog/UpdateRisPerformanceLog")
         {
-            _Enabled = enabled;
+            _enabled = enabled;
         }
 
         void IDataLogger<T>.Log(T item)
@@ -30,7 +30,7 @@ namespace RisDataLog
         /// </summary>
         async Task<bool> IDataLogger<T>.FlushLogToDB() => await FlushLogToDB().ConfigureAwait(false);
 
-        bool IDataLogger<T>.IsEnabled => _Enabled;
-        private bool _Enabled = false;
+        bool IDataLogger<T>.IsEnabled => _enabled;
+        private bool _enabled = false;
     }
 }

@@ -14,10 +14,10 @@ namespace RisDataLog.Actors
             Ready();
         }
         /// <summary>
-        /// contol stash access
+        /// control stash access
         /// </summary>
         public IStash Stash { get; set; }
-        private TimeSpan ScheduerDelay => TimeSpan.FromMinutes(5);
+        private TimeSpan SchedulerDelay => TimeSpan.FromMinutes(5);
 
         /// <summary>
         /// Creates the sender child and starts the repeating flush, first tick five minutes after
@@ -27,7 +27,7 @@ namespace RisDataLog.Actors
         {
             _flushLogItemsActor = Context.ActorOf(Props.Create<FlushLogItemsActor<T>>(() => new FlushLogItemsActor<T>(_logger)));
 
-            Context.System.Scheduler.ScheduleTellRepeatedly(ScheduerDelay, ScheduerDelay, Self, new FlushLogItems(), Self);
+            Context.System.Scheduler.ScheduleTellRepeatedly(SchedulerDelay, SchedulerDelay, Self, new FlushLogItems(), Self);
 
             base.AroundPreStart();
         }
