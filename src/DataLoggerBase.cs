@@ -41,6 +41,6 @@ namespace RisDataLog
 
         private List<T> _logItems;
         private string _controllerUrl;
-        private Func<List<T>, string, Task<bool>> FlushMethod => new Func<List<T>, string, Task<bool>>((logItems, controllerUrl) => RisServicesHttpClientProxy.Instance.UpdateDataLog(logItems, controllerUrl));
+        private Func<List<T>, string, Task<bool>> FlushMethod => (logItems, controllerUrl) => RisServicesHttpClientProxy.Instance.UpdateDataLog(logItems, controllerUrl);
     }
 }
